@@ -11,7 +11,6 @@ using Modelo.Interfaces;
 using Modelo.Shared.Services;
 using static Modelo.Shared.Services.State;
 using Modelo.Shared.Notification;
-using Modelo.Shared.Notification.EventArguments;
 
 namespace NorroNor.Component.DocsPages
 {

@@ -1,0 +1,9 @@
+using Modelo.Interfaces;
+
+namespace Modelo.ClasesGenericas;
+
+public class UserInfo : IUserInfo
+{
+    public int idEmpleado { get; set; }
+    public string? Nombre { get; set; }
+}

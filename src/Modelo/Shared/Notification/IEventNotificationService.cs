@@ -1,0 +1,9 @@
+namespace Modelo.Shared.Notification;
+
+public interface IEventNotificationService
+{
+}
+
+public class EventNotificationService : IEventNotificationService
+{
+}

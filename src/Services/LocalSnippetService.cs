@@ -1,0 +1,9 @@
+namespace NorroNor.Services;
+
+public interface ICodeSnippetService
+{
+}
+
+public class LocalSnippetService : ICodeSnippetService
+{
+}
