@@ -70,6 +70,56 @@ public class AppTests : BunitContext, IAsyncLifetime
         app.WaitForAssertion(() => Assert.Contains("No tiene autorización", app.Markup));
     }
 
+    [Fact]
+    public void FormShowsTheDepartment_SaveOpensTheDialog_UpdateOfAMissingRecordOpensNone()
+    {
+        var app = OpenForm("Agregar");
+        app.WaitForAssertion(() => Assert.Equal("10", app.FindAll("input")[0].GetAttribute("value")));
+        Type(app, 1, "1002");
+        Click(app, "Guardar");
+        app.WaitForAssertion(() => Assert.Contains("Luis Pérez, semana 1 de la nómina 1", app.Markup));
+        Click(app, "Aceptar");
+        app.WaitForAssertion(() => Assert.Empty(app.FindAll(".mud-dialog")));
+
+        Click(app, "Cancelar");
+        Click(app, "Modificar");
+        Type(app, 1, "1002");
+        Type(app, 2, "2");
+        Click(app, "Guardar");
+        app.WaitForAssertion(() => Assert.False(app.FindAll("button").Single(b => b.TextContent == "Guardar").HasAttribute("disabled")));
+        Assert.Empty(app.FindAll(".mud-dialog"));
+    }
+
+    [Fact]
+    public void RangeRulesCorrectTheFields()
+    {
+        var app = OpenForm("Agregar");
+        foreach (var (field, typed, shown) in new[] { (3, "60", "54"), (4, "-3", "0"), (5, "50", "45"), (5, "-5", "-5") })
+        {
+            Type(app, field, typed);
+            Assert.Equal(shown, app.FindAll("input")[field].GetAttribute("value"));
+        }
+    }
+
+    private IRenderedComponent<App> OpenForm(string boton)
+    {
+        var app = SignIn("1001", "ana123");
+        app.WaitForAssertion(() => Assert.Contains(boton, app.Markup));
+        Click(app, boton);
+        return app;
+    }
+
+    // Each finds and acts in one dispatch, so that no render replaces the element's handler between the two.
+    private static void Click(IRenderedComponent<App> app, string text) =>
+        app.InvokeAsync(() => app.FindAll("button").Single(b => b.TextContent == text).Click()).Wait();
+
+    // Types into a field and leaves it, as a user does.
+    private static void Type(IRenderedComponent<App> app, int field, string text) => app.InvokeAsync(() =>
+    {
+        app.FindAll("input")[field].Change(text);
+        app.FindAll("input")[field].Blur();
+    }).Wait();
+
     private IRenderedComponent<App> SignIn(string numero, string password)
     {
         var app = Render<App>();
@@ -79,8 +129,8 @@ public class AppTests : BunitContext, IAsyncLifetime
 
     private static void SignIn(IRenderedComponent<App> app, string numero, string password)
     {
-        app.FindAll("input")[0].Change(numero);
-        app.FindAll("input")[1].Change(password);
-        app.Find("button").Click();
+        Type(app, 0, numero);
+        Type(app, 1, password);
+        Click(app, "Entrar");
     }
 }

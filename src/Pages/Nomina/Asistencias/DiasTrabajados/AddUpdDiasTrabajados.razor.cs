@@ -30,7 +30,7 @@ namespace NorroNor.Pages.Nomina.Asistencias.DiasTrabajados
         [CascadingParameter(Name ="ModeChangeColor")] public ModoCambioColor? ModeChangeColor { get; set; }
         [Parameter] public EventCallback<bool> ChangeglbSetVisOpc { get; set; }
         [Parameter] public EventCallback<Asistencias_DiasTrabajados_DTO> Closeditpanel { get; set; }
-        private apisNomina apinomina { get; set; }
+        [Inject] private apisNomina apinomina { get; set; }
 
         protected override async Task OnInitializedAsync() => await DepartamentoEnCatalogoEmpleados();
 
