@@ -23,6 +23,7 @@ public class AppTests : BunitContext, IAsyncLifetime
         var app = Host.Services.CreateScope().ServiceProvider;
         JSInterop.Mode = JSRuntimeMode.Loose;
         Services.AddMudServices();
+        // bUnit puts placeholders of its own before these three; the app's take their place.
         Services.AddSingleton(app.GetRequiredService<AuthenticationStateProvider>());
         Services.AddSingleton(app.GetRequiredService<IAuthorizationService>());
         Services.AddSingleton(app.GetRequiredService<IAuthorizationPolicyProvider>());
@@ -73,7 +74,7 @@ public class AppTests : BunitContext, IAsyncLifetime
     [Fact]
     public void FormShowsTheDepartment_SaveOpensTheDialog_UpdateOfAMissingRecordOpensNone()
     {
-        var app = OpenForm("Agregar");
+        var app = OpenForm();
         app.WaitForAssertion(() => Assert.Equal("10", app.FindAll("input")[0].GetAttribute("value")));
         Type(app, 1, "1002");
         Click(app, "Guardar");
@@ -93,7 +94,7 @@ public class AppTests : BunitContext, IAsyncLifetime
     [Fact]
     public void RangeRulesCorrectTheFields()
     {
-        var app = OpenForm("Agregar");
+        var app = OpenForm();
         foreach (var (field, typed, shown) in new[] { (3, "60", "54"), (4, "-3", "0"), (5, "50", "45"), (5, "-5", "-5") })
         {
             Type(app, field, typed);
@@ -101,11 +102,11 @@ public class AppTests : BunitContext, IAsyncLifetime
         }
     }
 
-    private IRenderedComponent<App> OpenForm(string boton)
+    private IRenderedComponent<App> OpenForm()
     {
         var app = SignIn("1001", "ana123");
-        app.WaitForAssertion(() => Assert.Contains(boton, app.Markup));
-        Click(app, boton);
+        app.WaitForAssertion(() => Assert.Contains("Agregar", app.Markup));
+        Click(app, "Agregar");
         return app;
     }
 

@@ -37,9 +37,7 @@ public class NominaAuthenticationStateProvider : AuthenticationStateProvider
 
     public void SignIn(EmpleadoDTO empleado)
     {
-        user = new(new ClaimsIdentity(
-            [new(ClaimTypes.NameIdentifier, empleado.idEmpleado.ToString()), new(ClaimTypes.Name, empleado.Nombre), new(ClaimTypes.Role, empleado.Rol)],
-            "apisNomina"));
+        user = new(new ClaimsIdentity([new(ClaimTypes.Name, empleado.Nombre), new(ClaimTypes.Role, empleado.Rol)], "apisNomina"));
         NotifyAuthenticationStateChanged(GetAuthenticationStateAsync());
     }
 }
