@@ -95,7 +95,7 @@ public class AppTests : BunitContext, IAsyncLifetime
     public void RangeRulesCorrectTheFields()
     {
         var app = OpenForm();
-        foreach (var (field, typed, shown) in new[] { (3, "60", "54"), (4, "-3", "0"), (5, "50", "45"), (5, "-5", "-5") })
+        foreach (var (field, typed, shown) in new[] { (3, "60", "54"), (4, "-3", "0"), (5, "50", "45"), (5, "-5", "0") })
         {
             Type(app, field, typed);
             Assert.Equal(shown, app.FindAll("input")[field].GetAttribute("value"));

@@ -141,10 +141,15 @@ namespace NorroNor.Pages.Nomina.Asistencias.DiasTrabajados
         }
 
         /// <summary>
-        /// Only the upper limit of 45 is enforced, so negative values pass through unchanged.
+        /// Same rule as HorasRangeIndeminizacion: -5 -&gt; 0, 50 -&gt; 45.
         /// </summary>
         void HorasNumeroTurnoRange(double value, PropertyAccessorCallback<double> callback, string name)
         {
+            if (value < 0)
+            {
+                callback(Math.Clamp(value, 0, 1));
+            }
+
             if (value > 45)
             {
                 callback(Math.Clamp(value, 0, 45));
